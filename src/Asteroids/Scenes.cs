@@ -77,6 +77,11 @@ namespace Asteroids
                     S2();
 
                     break;
+                case 3:
+                case 4:
+                    U3();
+                    S3();
+                    break;
 
                 default:
                     Scene = 0; break;
@@ -85,7 +90,7 @@ namespace Asteroids
 
 
         /// <summary>
-        /// Key groups buttons by the scene that shows them (0 menu, 2 pause); id is unique across
+        /// Key groups buttons by the scene that shows them (0 menu, 2 pause, 3 options); id is unique across
         /// all buttons and selects the action.
         /// </summary>
         public void initscenes()
@@ -97,6 +102,8 @@ namespace Asteroids
             Buttons.Add(new Button(2, new Rectangle(vars.PlayArea.X + 20, vars.PlayArea.Y + 100, vars.PlayArea.Width - 40, 150), Color.Gray, Color.DarkGray, 3, "Continue"));
             Buttons.Add(new Button(2, new Rectangle(vars.PlayArea.X + 20, vars.PlayArea.Y + 300, vars.PlayArea.Width - 40, 150), Color.Gray, Color.DarkGray, 4, "Options"));
             Buttons.Add(new Button(2, new Rectangle(vars.PlayArea.X + 20, vars.PlayArea.Y + 500, vars.PlayArea.Width - 40, 150), Color.Gray, Color.DarkGray, 5, "Exit to menu"));
+            //options: Back lies below every menu and pause button, so the held click presses none of them
+            Buttons.Add(new Button(3, new Rectangle((int)vars.ScreenSize.X / 2 - 250, 850, 500, 150), Color.Gray, Color.DarkGray, 6, "Back"));
         }
 
 
@@ -206,6 +213,72 @@ namespace Asteroids
                                 // button on arrival.
                                 Scene = 0; mwait = true; break;
                         }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The volume bar of a row of the options screen: row 0 is MasterVolume, then one row for
+        /// each Sound whose show is set. The bars lie right of the menu and pause buttons, so the
+        /// held click that opened the screen sets no volume.
+        /// </summary>
+        Rectangle volbar(int row)
+        {
+            return new Rectangle((int)vars.ScreenSize.X / 2 + 300, 150 + 130 * row, 500, 100);
+        }
+        void drawvol(string name, float volume, int row)
+        {
+            Rectangle bar = volbar(row);
+            _spriteBatch.DrawString(vars.Font, name, new Vector2(vars.ScreenSize.X / 2 - 400, bar.Y + 25), Color.RoyalBlue);
+            _spriteBatch.Draw(vars.ThePixel, bar, Color.Black);
+            _spriteBatch.Draw(vars.ThePixel, new Rectangle(bar.X + 10, bar.Y + 10, bar.Width - 20, 80), Color.DarkGray);
+            _spriteBatch.Draw(vars.ThePixel, new Rectangle(bar.X + 10, bar.Y + 10, (int)((bar.Width - 20) * volume), 80), Color.Green);
+        }
+        public void S3()
+        {
+            Game.GraphicsDevice.Clear(Color.Black);
+            _spriteBatch.Begin();
+            _spriteBatch.DrawString(vars.Font, "Options", new Vector2(vars.ScreenSize.X / 2 - vars.Font.MeasureString("Options").X / 2, 40), Color.White);
+            int row = 0;
+            drawvol("Master", AudioEn.MasterVolume, row);
+            foreach (Sound s in AudioEn.Sounds)
+            {
+                if (s.show) drawvol(s.name, s.volume, ++row);
+            }
+            foreach (Button b in Buttons)
+            {
+                if (b.Key == 3)
+                    b.draw(_spriteBatch);
+            }
+            _spriteBatch.End();
+        }
+        /// <summary>
+        /// Scene 4 is opened from the menu and scene 3 from the pause screen; Back returns there.
+        /// </summary>
+        public void U3()
+        {
+            MouseState ms = Mouse.GetState();
+            if (ms.LeftButton == ButtonState.Pressed)
+            {
+                // A press or drag on a bar sets its volume to the pressed fraction of the bar.
+                int row = 0;
+                float v = MathHelper.Clamp((ms.X - volbar(0).X - 10) / (float)(volbar(0).Width - 20), 0, 1);
+                if (volbar(row).Contains(ms.Position)) AudioEn.MasterVolume = v;
+                foreach (Sound s in AudioEn.Sounds)
+                {
+                    if (s.show && volbar(++row).Contains(ms.Position)) s.volume = v;
+                }
+            }
+            foreach (Button b in Buttons)
+            {
+                if (b.Key == 3)
+                {
+                    b.Update();
+                    if (b.clicked)
+                    {
+                        if (Scene == 4) { Scene = 0; mwait = true; }
+                        else Scene = 2;
                     }
                 }
             }
