@@ -90,8 +90,8 @@ namespace Asteroids
 
 
         /// <summary>
-        /// Key groups buttons by the scene that shows them (0 menu, 2 pause, 3 options); id is unique across
-        /// all buttons and selects the action.
+        /// Key groups buttons by the scene that shows them (0 menu, 2 pause, 3 options); id is unique
+        /// across all buttons and selects the action.
         /// </summary>
         public void initscenes()
         {
