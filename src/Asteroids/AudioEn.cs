@@ -75,14 +75,15 @@ namespace Asteroids
                 playedtime = new TimeSpan();
                 muse = nexmuse.CreateInstance();
                 songtime = nexmuse.Duration;
-                loadnex();
                 muse.Play();
                 cursong++;
-            }
-            // Wraps after incrementing, so the playlist loops back to the first file.
-            if(cursong == music.Length)
-            {
-                cursong = 0;
+                // Wraps after incrementing, so the playlist loops back to the first file, and
+                // before loadnex, whose worker thread reads cursong.
+                if(cursong == music.Length)
+                {
+                    cursong = 0;
+                }
+                loadnex();
             }
             playedtime += gameTime.ElapsedGameTime;
         }
