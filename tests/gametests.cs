@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
-using System.Threading;
 using Asteroids;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -141,18 +141,32 @@ public class gametests
     {
         F.run(() =>
         {
-            // The two tracks differ in length, so songtime tells which one plays.
+            // The two tracks differ in length, so songtime tells which one plays. Right is pressed
+            // twice in a row, before the next track has surely been loaded.
             TimeSpan first = AudioEn.songtime;
             var played = new TimeSpan[2];
             for (int i = 0; i < 2; i++)
             {
-                SpinWait.SpinUntil(() => AudioEn.nexmuse != null && AudioEn.nexmuse.Duration != AudioEn.songtime, 5000);
                 AudioEn.muse.Stop();
                 AudioEn.Update(frame);
                 played[i] = AudioEn.songtime;
             }
             Assert.NotEqual(first, played[0]);
             Assert.Equal(first, played[1]);
+
+            // A music folder with one track plays it again and again.
+            string dir = Directory.CreateTempSubdirectory().FullName, cwd = Environment.CurrentDirectory;
+            Directory.CreateDirectory(Path.Combine(dir, "Content/Music"));
+            File.Copy("Content/Music/Track2.xnb", Path.Combine(dir, "Content/Music/Track2.xnb"));
+            Environment.CurrentDirectory = dir;
+            AudioEn.cursong = 0;
+            AudioEn.Initialize(F.Game);
+            Environment.CurrentDirectory = cwd;
+            Directory.Delete(dir, true);
+            TimeSpan one = AudioEn.songtime;
+            AudioEn.muse.Stop();
+            AudioEn.Update(frame);
+            Assert.Equal(one, AudioEn.songtime);
         });
     }
 

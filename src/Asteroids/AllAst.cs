@@ -84,16 +84,19 @@ namespace Asteroids
                     Pow.Add(new powerupbox(ase.pos));
                 }
                 EX.Add(new Explosion(ase.Rect));
+                ase.bar.ThePixel.Dispose();
                 return true;
             }
             else if (ase.Rect.Intersects(PL.Rect))
             {
                 PL.Health--;
                 EX.Add(new Explosion(ase.Rect));
+                ase.bar.ThePixel.Dispose();
                 return true;
             }
             else if (!ase.Rect.Intersects(vars.PlayArea))
             {
+                ase.bar.ThePixel.Dispose();
                 return true;
             }
             return false;

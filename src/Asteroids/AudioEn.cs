@@ -21,6 +21,7 @@ namespace Asteroids
         public static int cursong;
         public static SoundEffectInstance muse;
         public static SoundEffect nexmuse;
+        static Task loading;
         public static TimeSpan songtime, playedtime;
 
         static KeyboardState old;
@@ -43,13 +44,13 @@ namespace Asteroids
                 music[i] = music[i].Remove(music[i].Length-4,4);
             }
 
-            // cursong is 0 here, so the first file found plays first; cursong is then advanced so
-            // loadnex preloads the next track.
+            // cursong is 0 here, so the first file found plays first; cursong is then advanced,
+            // wrapping when there is one file, so loadnex preloads the next track.
             SoundEffect SEF = gam.Content.Load<SoundEffect>(music[cursong]);
             muse = SEF.CreateInstance();
             songtime = SEF.Duration;
             muse.Play();
-            cursong++;
+            cursong = (cursong + 1) % music.Length;
             loadnex();
         }
 
@@ -72,6 +73,8 @@ namespace Asteroids
             // the preloaded track.
             if(muse.State == SoundState.Stopped)
             {
+                // Waits for the preload, which may still run if the track was skipped early.
+                loading.Wait();
                 playedtime = new TimeSpan();
                 muse = nexmuse.CreateInstance();
                 songtime = nexmuse.Duration;
@@ -102,9 +105,9 @@ namespace Asteroids
         }
         static void loadnex()
         {
-            // Loads the next track on a worker thread so Update does not stall; nexmuse stays null
-            // until this load finishes.
-            Task.Run(() => sus());
+            // Loads the next track on a worker thread so Update does not stall; Update waits for
+            // this load before it reads nexmuse or changes cursong.
+            loading = Task.Run(() => sus());
         }
         static void sus()
         {
@@ -113,7 +116,7 @@ namespace Asteroids
 
         /// <summary>
         /// Returns true for every instance no longer playing, so finished one-shot sounds are
-        /// dropped from SoundInits.
+        /// disposed and dropped from SoundInits.
         /// </summary>
         static bool pred(SoundEffectInstance sei)
         {
@@ -121,6 +124,7 @@ namespace Asteroids
             {
                 return false;
             }
+            sei.Dispose();
             return true;
         }
     }
