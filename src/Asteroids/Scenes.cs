@@ -19,7 +19,7 @@ namespace Asteroids
         RenderTarget2D blackborder;
         public Scenes(Game1 Game, SpriteBatch _spriteBatch)
         {
-            GU = GU = new gameui(Game.Content.Load<Texture2D>("background"), Game.PL);
+            GU = new gameui(Game.Content.Load<Texture2D>("background"), Game.PL);
 
 
             this._spriteBatch = _spriteBatch;

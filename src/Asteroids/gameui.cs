@@ -35,7 +35,6 @@ namespace Asteroids
             {
                 tm[i] = PL.Ups[i].TimeLeft.ToString();
             }
-            ;
 
 
 
