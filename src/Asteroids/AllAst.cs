@@ -60,7 +60,7 @@ namespace Asteroids
                 Random r = new Random();
                 float maxpoints = 1000;
                 // Spawn difficulty scales linearly with score and stops rising at 1000 points.
-                float curp = MathHelper.Min((float)vars.Points / maxpoints, 1);
+                float curp = MathHelper.Min(vars.Points / maxpoints, 1);
                 // Frame gap until the next rock. At 0 points it is 120 to 299, at 500 points 65 to
                 // 179, and from 1000 points on 10 to 59.
                 wait = r.Next((int)MathHelper.Lerp(120, 10, curp), (int)MathHelper.Lerp(300, 60, curp));
@@ -159,8 +159,8 @@ namespace Asteroids
             Random r = new Random();
             // Next excludes the upper bound, so speed and spin range from 0.5 to 2.9 in steps of
             // 0.1.
-            speed = (float)r.Next(5, 30) / (float)10;
-            rots = (float)r.Next(5, 30) / (float)10;
+            speed = (float)r.Next(5, 30) / 10;
+            rots = (float)r.Next(5, 30) / 10;
             // Drift angle from -25 to 24 degrees off straight down.
             flydir = r.Next(-25, 25);
             // Spawns at y = 100, horizontally within the play area using the unscaled texture
@@ -168,7 +168,7 @@ namespace Asteroids
             pos = new Vector2(r.Next(vars.PlayArea.X,vars.PlayArea.Right-Texture.Width), 100);
             Health = r.Next(5, 15);
             // Scale from 0.5 to 2.99, applied to both the hit box and the drawn sprite.
-            size = (float)r.Next(50, 300) / (float)100;
+            size = (float)r.Next(50, 300) / 100;
             Rect = new Rectangle((int)pos.X, (int)pos.Y, (int)(Texture.Width * size), (int)(Texture.Height * size));
             bar = new hpbar(Health, _spriteBatch.GraphicsDevice);
         }
@@ -180,8 +180,8 @@ namespace Asteroids
         {
             // Adding 90 degrees makes an angle of 0 point straight down, the +Y direction on
             // screen.
-            Vector2 F = new Vector2((float)Math.Cos(MathHelper.ToRadians(flydir) + (float)Math.PI / 2) * speed, 
-                (float)Math.Sin(MathHelper.ToRadians(flydir) + (float)Math.PI / 2) * speed);
+            Vector2 F = new Vector2((float)Math.Cos(MathHelper.ToRadians(flydir) + MathHelper.PiOver2) * speed, 
+                (float)Math.Sin(MathHelper.ToRadians(flydir) + MathHelper.PiOver2) * speed);
             rot += rots;
             pos += F;
 

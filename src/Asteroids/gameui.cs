@@ -86,7 +86,7 @@ namespace Asteroids
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 100, 320, (int)vars.ScreenSize.X - vars.PlayArea.Right - 200, 100), Color.Black);
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 110, 330, brW, 80), Color.Red);
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 110, 330, fill, 80), Color.Green);
-                fill = (int)((float)PL.boost / PL.maxboost * brW);
+                fill = (int)(PL.boost / PL.maxboost * brW);
                 _spriteBatch.DrawString(vars.Font, "Boost: " + MathF.Round(PL.boost), new Vector2(vars.PlayArea.Right + 100, 460), Color.RoyalBlue);
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 100, 530, (int)vars.ScreenSize.X - vars.PlayArea.Right - 200, 100), Color.Black);
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 110, 540, brW, 80), new Color(60, 60, 60));
