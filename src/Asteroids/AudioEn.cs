@@ -13,7 +13,7 @@ namespace Asteroids
     /// </summary>
     public static class AudioEn
     {
-        static List<SoundEffectInstance> SoundInits = new List<SoundEffectInstance>();
+        static List<SoundEffectInstance> SoundInstances = new List<SoundEffectInstance>();
         public static float MasterVolume;
         public static Sound[] Sounds;
 
@@ -56,15 +56,15 @@ namespace Asteroids
 
         public static void playsound(int sound)
         {
-            SoundInits.Add(Sounds[sound].effect.CreateInstance());
-            SoundInits[SoundInits.Count - 1].Volume = Sounds[sound].volume * MasterVolume;
-            SoundInits[SoundInits.Count - 1].Play();
+            SoundInstances.Add(Sounds[sound].effect.CreateInstance());
+            SoundInstances[SoundInstances.Count - 1].Volume = Sounds[sound].volume * MasterVolume;
+            SoundInstances[SoundInstances.Count - 1].Play();
         }
 
         public static void Update(GameTime gameTime)
         {
             musein();
-            SoundInits.RemoveAll(pred);
+            SoundInstances.RemoveAll(pred);
 
             // The music volume follows Sounds[1], so that entry's volume acts as the music volume
             // setting.
@@ -107,16 +107,16 @@ namespace Asteroids
         {
             // Loads the next track on a worker thread so Update does not stall; Update waits for
             // this load before it reads nexmuse or changes cursong.
-            loading = Task.Run(() => sus());
+            loading = Task.Run(() => loadnexmuse());
         }
-        static void sus()
+        static void loadnexmuse()
         {
             nexmuse = gam.Content.Load<SoundEffect>(music[cursong]);
         }
 
         /// <summary>
         /// Returns true for every instance no longer playing, so finished one-shot sounds are
-        /// disposed and dropped from SoundInits.
+        /// disposed and dropped from SoundInstances.
         /// </summary>
         static bool pred(SoundEffectInstance sei)
         {
