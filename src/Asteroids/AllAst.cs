@@ -242,12 +242,12 @@ namespace Asteroids
             Rect = new Rectangle((int)pos.X, (int)pos.Y, Texture.Width, Texture.Height);
         }
 
-        public void Draw(SpriteBatch _sprtieBatch)
+        public void Draw(SpriteBatch _spriteBatch)
         {
             // Falls 1 pixel per drawn frame.
             pos.Y += 1;
             Rect = new Rectangle((int)pos.X, (int)pos.Y, Rect.Width, Rect.Height);
-            _sprtieBatch.Draw(Texture, pos, null, Color.White);
+            _spriteBatch.Draw(Texture, pos, null, Color.White);
         }
     }
 }

@@ -26,8 +26,8 @@ namespace Asteroids
 
         public void draw(SpriteBatch _spriteBatch)
         {
-            int brigtness = 30;
-            var bgcolor = new Color(brigtness, brigtness, brigtness);
+            int brightness = 30;
+            var bgcolor = new Color(brightness, brightness, brightness);
 
             // Power-up times are captured before the branch so both passes see the same list.
             string[] tm = new string[PL.Ups.Count];
@@ -93,7 +93,7 @@ namespace Asteroids
                 _spriteBatch.Draw(vars.ThePixel, new Rectangle(vars.PlayArea.Right + 110, 540, fill, 80), Color.SkyBlue);
 
                 Rectangle Music = new Rectangle(Right.X + 25, 655, Right.Width - 50, Right.Bottom - 680);
-                _spriteBatch.Draw(vars.ThePixel, Music, new Color(brigtness + 30, brigtness + 30, brigtness + 30));
+                _spriteBatch.Draw(vars.ThePixel, Music, new Color(brightness + 30, brightness + 30, brightness + 30));
 
                 int width1 = Music.Width - 40;
                 // Music progress is the played fraction of the song times the bar width, e.g. 60 s
