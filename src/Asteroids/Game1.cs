@@ -72,8 +72,8 @@ namespace Asteroids
 
         protected override void Draw(GameTime gameTime)
         {
-            // The scene object draws and, it would appear, also drives gameplay, so game logic
-            // runs at the frame rate.
+            // The scene object draws and also drives gameplay, so game logic runs at the frame
+            // rate.
             vars.Scens.draw(gameTime);
 
 
